@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DontDest : MonoBehaviour
+{
+
+	void Start ()
+    {
+        DontDestroyOnLoad(gameObject);
+	}
+}
