@@ -153,6 +153,7 @@ public class Tutorial : MonoBehaviour
         bimas[2].fillAmount = 0;
         bimas[1].fillAmount = 0;
         bimas[0].CrossFadeAlpha(0, 0.5f, false);
+        PlayerPrefs.SetInt("Lvl11", 1);
         tutos[0].SetActive(false);
         bimas[3].canvasRenderer.SetAlpha(1);
         yield return new WaitForSeconds(0.5f);
