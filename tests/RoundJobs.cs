@@ -107,13 +107,6 @@ public class RoundJobs : LevelBase
 		Assert.True(s[2].uıS.activeSelf);
 	}
 
-	static void Line(string tag, Component at)
-	{
-		GameObject g = new GameObject("line") { tag = tag };
-		g.transform.position = at.transform.position;
-		g.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
-	}
-
 	[Fact]
 	public void ScoringGrowsTheBarsAndAWinIsSavedAndReported()
 	{
