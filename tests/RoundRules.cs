@@ -49,12 +49,12 @@ public class RoundRules : LevelBase
 		Assert.Equal(0, PlayerPrefs.GetInt("lvl1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("RRow"));
 
-		Decide(0.49f, 0.51f);
+		Decide(0.493f, 0.507f);
 		Assert.False(Sm.ResultBlink[0].isPlaying);
 		Assert.True(Sm.ResultBlink[1].isPlaying);
 		Assert.Equal(1, PlayerPrefs.GetFloat("csb"));
 
-		Decide(0.51f, 0.49f);
+		Decide(0.507f, 0.493f);
 		Assert.True(Sm.ResultBlink[0].isPlaying);
 		Assert.False(Sm.ResultBlink[1].isPlaying);
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl1"));
