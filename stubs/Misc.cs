@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime => Engine.dt;
 		public static float smoothDeltaTime => Engine.dt;
-		public static float time => (float)Engine.now;
 	}
 
 	// Kept for the process only.
