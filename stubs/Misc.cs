@@ -24,15 +24,16 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape }
 
-	// A tap or key press lasts the one frame after the host's Engine.Tap or Engine.Press.
+	// A tap, click or key press lasts the one frame after the host's Engine.Tap, Click or Press; a
+	// click is the mouse's alone, with no touch.
 	public static class Input
 	{
-		internal static bool tap;
+		internal static bool tap, mouse;
 		internal static Vector3 pos;
 		internal static KeyCode? key;
 		public static bool GetMouseButtonDown(int button) => tap && button == 0;
 		public static Vector3 mousePosition => pos;
-		public static int touchCount => tap ? 1 : 0;
+		public static int touchCount => tap && !mouse ? 1 : 0;
 		public static bool GetKeyDown(KeyCode k) => key == k;
 	}
 

@@ -17,9 +17,10 @@ public abstract class LevelBase : Base
 		SceneManager.LoadScene(Level.Name);
 		Engine.Step();
 	}
-	protected static void Tap(Vector3 world)
+	protected static void Tap(Vector3 world, bool mouse = false)
 	{
-		Engine.Tap(Camera.main.WorldToScreenPoint(world));
+		if (mouse) Engine.Click(Camera.main.WorldToScreenPoint(world));
+		else Engine.Tap(Camera.main.WorldToScreenPoint(world));
 		Engine.Step();
 	}
 	// A free dot late in the computer's list, so that its picks leave it free.

@@ -55,7 +55,8 @@ public class RoundJobs : LevelBase
 		for (int i = 0; i < 6; i++)
 		{
 			Vector3 dot = Level.dots[15 - i].transform.position;
-			Tap(dot);
+			// The second player's middle turn by mouse, which has no touch.
+			Tap(dot, i == 2);
 			Assert.Equal(dot, T.linest[pairs[i]].transform.position);
 			Engine.Run(1.2f);
 			Assert.Equal(i > 1, T.edott[1].activeSelf);

@@ -43,7 +43,7 @@ namespace Alrelix
                         lines3[0].SetActive(true);
                         lines3[1].SetActive(true);
                     }
-                    else { lines3[0].SetActive(true); }
+                    else { entry3 = true; lines3[0].SetActive(true); }
                 }
                 else
                 {

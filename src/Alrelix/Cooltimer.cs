@@ -25,10 +25,13 @@ public class Cooltimer : MonoBehaviour {
 		// Zero or negative time fires on the first Update.
 		cooltime = Mathf.Max(0, cooltime - Time.smoothDeltaTime);
 		if(cooltime <= 0) {
-			if(onFinished != null) {
-				onFinished();
+			// A callback that sets this timer again keeps it for the new time.
+			Action done = onFinished;
+			onFinished = null;
+			if(done != null) {
+				done();
 			}
-			Destroy(this);
+			if(onFinished == null) Destroy(this);
 		}
 	}
 }

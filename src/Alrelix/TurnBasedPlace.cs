@@ -539,7 +539,7 @@ public class TurnBasedPlace : MonoBehaviour {
                 WhitePlace();
             }
         }
-        else if (Input.touchCount == 1 && mBlack2)
+        else if (Input.GetMouseButtonDown(0) && mBlack2)
         {
             Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(mousePos, Vector2.zero, 10.0f, (1 << floorMaskt));
