@@ -29,7 +29,7 @@ public class ScoreManager : MonoBehaviour {
 	public float fillP;
 	private float count;
 	public int wco,bco;
-	private float ccc,prsv,prsl;
+	private float imSum,prsv,prsl;
 	private int fspeed;
 	private int rnd;
 	public bool multi=false;
@@ -64,12 +64,12 @@ public class ScoreManager : MonoBehaviour {
 		pooledObjectsb = new List<GameObject> ();
 
 		for (var i = 0; i < pooledAmount; i++) {
-			GameObject obj = (GameObject)Instantiate (pooledObject);
+			GameObject obj = Instantiate (pooledObject);
 			obj.SetActive (false);
 			pooledObjects.Add(obj);
 		}
 		for (var i = 0; i < pooledAmount; i++) {
-			GameObject obj = (GameObject)Instantiate (pooledObjectb);
+			GameObject obj = Instantiate (pooledObjectb);
 			obj.SetActive (false);
 			pooledObjectsb.Add(obj);
 		}
@@ -82,7 +82,7 @@ public class ScoreManager : MonoBehaviour {
 			}
 		}
 		if (willGrow) {
-			GameObject obj = (GameObject)Instantiate (pooledObject);
+			GameObject obj = Instantiate (pooledObject);
 			pooledObjects.Add (obj);
 			return obj;
 		}
@@ -95,7 +95,7 @@ public class ScoreManager : MonoBehaviour {
 			}
 		}
 		if (willGrow) {
-			GameObject obj = (GameObject)Instantiate (pooledObjectb);
+			GameObject obj = Instantiate (pooledObjectb);
 			pooledObjectsb.Add (obj);
 			return obj;
 		}
@@ -171,11 +171,11 @@ public class ScoreManager : MonoBehaviour {
 				started = false;
 				RoundCheck ();
 				// If the combined fill never reached 1, both bars are rescaled to share the whole.
-				// For example, im 0.3 and imr 0.2 give ccc 0.5 and bars of 0.6 and 0.4.
-				if(ccc < 1f) {
-					ccc = im + imr;
-					ims [0].fillAmount = im / ccc;
-					ims [1].fillAmount = imr / ccc;
+				// For example, im 0.3 and imr 0.2 give imSum 0.5 and bars of 0.6 and 0.4.
+				if(imSum < 1f) {
+					imSum = im + imr;
+					ims [0].fillAmount = im / imSum;
+					ims [1].fillAmount = imr / imSum;
 				}
 				// A gap under 0.012 counts as a draw. For example, 0.505 against 0.495 differs by
 				// 0.01, so it falls to the last branch.
@@ -393,11 +393,11 @@ public class ScoreManager : MonoBehaviour {
 		}
         
 		if (started == true) {
-			ccc = im + imr;
+			imSum = im + imr;
 			// Until the total reaches 1 the bars show raw amounts; after that they show shares.
-			if(ccc >= 1f) {
-				ims [0].fillAmount = im / ccc;
-				ims [1].fillAmount = imr / ccc;
+			if(imSum >= 1f) {
+				ims [0].fillAmount = im / imSum;
+				ims [1].fillAmount = imr / imSum;
 			} else {
 				ims [0].fillAmount = im;
 				ims [1].fillAmount = imr;
