@@ -5,28 +5,26 @@ using UnityEngine.SceneManagement;
 public class Logo : MonoBehaviour
 {
     public GameObject img;
-    string sc = "LogoFade";
+    string logoScene = "LogoFade";
     string mainScene = "Main";
     bool transitionIsDone = false;
 
     void Start ()
     {
-        StartCoroutine(ima());
-        StartCoroutine(Load());
+        StartCoroutine(LoadMain());
+        StartCoroutine(ShowImg());
     }
     
-    IEnumerator Load()
+    IEnumerator ShowImg()
     {
         yield return new WaitForSeconds(2.3f);
         img.SetActive(true);
         yield return new WaitForSeconds(0.55f);
         transitionIsDone = true;
     }
-    IEnumerator ima()
+    IEnumerator LoadMain()
     {
-        string scene = mainScene;
-        AsyncOperation _async = new AsyncOperation();
-        _async = SceneManager.LoadSceneAsync(scene, LoadSceneMode.Additive);
+        AsyncOperation _async = SceneManager.LoadSceneAsync(mainScene, LoadSceneMode.Additive);
         _async.allowSceneActivation = false;
         while (transitionIsDone == false)
         {
@@ -39,12 +37,12 @@ public class Logo : MonoBehaviour
         {
             yield return null;
         }
-        Scene nextScene = SceneManager.GetSceneByName(scene);
+        Scene nextScene = SceneManager.GetSceneByName(mainScene);
         if (nextScene.IsValid())
         {
             SceneManager.SetActiveScene(nextScene);
 
-            SceneManager.UnloadScene(sc);
+            SceneManager.UnloadScene(logoScene);
         }
     }
 }
