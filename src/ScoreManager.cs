@@ -152,12 +152,12 @@ public class ScoreManager : MonoBehaviour {
 		string scene = SceneManager.GetActiveScene ().name;
 		SceneManager.LoadScene (scene);
 	}
-	public void StartCheck (int rr) {
+	public void StartCheck (int rounds) {
 		fspeed = PlayerPrefs.GetInt ("SpeedState");
 		if (fspeed == 1) fillP = fillP * 1.25f;
 		// The round runs at 60 fps and EndCheck drops it back to 30.
 		Application.targetFrameRate = 60;
-		rnd = rr;
+		rnd = rounds;
 		started = true;
 		cam.StartFlow ();
 	}

@@ -33,9 +33,9 @@ public class TurnBasedPlace : MonoBehaviour {
     public float sDelay;
     /// <summary>
     /// strd and plt are cursors that only move forward, so each loop over the arrays runs once per
-    /// round. r keeps the starting turn count for scoring.
+    /// round. startTurns keeps the starting turn count for scoring.
     /// </summary>
-    int strd, plt, r;
+    int strd, plt, startTurns;
     public bool multiMode;
     /// <summary>
     /// secondt and third, like pressedt and the mBlack flags, act as one-step states. Each is set
@@ -73,7 +73,7 @@ public class TurnBasedPlace : MonoBehaviour {
         else multiMode = true;
 
         // Copied before any placement decrements turns, so scoring gets the full count.
-        r = turns;
+        startTurns = turns;
 
         StartCoroutine(DotLvlPlace());
     }
@@ -866,7 +866,7 @@ public class TurnBasedPlace : MonoBehaviour {
         yield return new WaitForSeconds(0.4f);
         // Resets the cursor left at the end by DotLvlPlace so every star is visited again.
         plt = 0;
-        ScoreManager.sm.StartCheck(r);
+        ScoreManager.sm.StartCheck(startTurns);
         while (plt < StarPosit.Length)
         {
             StarPosit[plt].GetComponent<BoxCollider2D>().size = new Vector2(1.0f, 1.0f);
